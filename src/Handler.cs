@@ -105,8 +105,10 @@ public class Handler : MonoBehaviour {
 	{
 		score += score_plus;
 		score_text.text = string.Empty + score;
-		// The stored "best" grows by the same increment as the score on every point.
-		PlayerPrefs.SetInt ("best", PlayerPrefs.GetInt ("best")+score_plus);
+		// The stored "best" holds the highest score.
+		if (score > PlayerPrefs.GetInt ("best")) {
+			PlayerPrefs.SetInt ("best", score);
+		}
 		best_score.text = PlayerPrefs.GetInt ("best").ToString ();
 	}
 	void stopscore_anim()
