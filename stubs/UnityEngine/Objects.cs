@@ -104,7 +104,7 @@ namespace UnityEngine {
 		}
 
 		public void Invoke(string methodName, float time) {
-			Engine.invokes.Add(new Engine.Call { script = this, method = methodName, due = Engine.time + time, rate = -1 });
+			InvokeRepeating(methodName, time, -1);
 		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
