@@ -1,7 +1,6 @@
 // Stand-in for AdMob (GoogleMobileAds.Api): no ad network; every request yields a test ad at once,
 // and what a real ad would put on the screen is written to standard output.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -10,23 +9,19 @@ namespace GoogleMobileAds.Api
         public static AdSize SmartBanner = new AdSize();
     }
 
+    // Every ad is a test ad here, so the test devices are not kept.
     public class AdRequest
     {
-        public List<string> testDevices = new List<string>();
-
         public class Builder
         {
-            AdRequest request = new AdRequest();
-
             public Builder AddTestDevice(string deviceId)
             {
-                request.testDevices.Add(deviceId);
                 return this;
             }
 
             public AdRequest Build()
             {
-                return request;
+                return new AdRequest();
             }
         }
     }

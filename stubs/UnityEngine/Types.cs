@@ -159,11 +159,9 @@ namespace UnityEngine {
 		public Material material = new Material();
 	}
 
+	/// <summary>No animation is played here.</summary>
 	public class Animator : Component {
-		Dictionary<string, int> values = new Dictionary<string, int>();
-
 		public void SetInteger(string name, int value) {
-			values[name] = value;
 		}
 	}
 
