@@ -41,7 +41,7 @@ public class Car : MonoBehaviour {
 			print ("random " + rand);
 			// Random.Range with ints excludes the upper bound, so each enemy tries a lane swap
 			// every 4 to 6 seconds at a fixed interval.
-			InvokeRepeating ("chagetrack", (float)rand, (float)rand);
+			InvokeRepeating ("chagetrack", rand, rand);
 		} else {
 			audio = GetComponent<AudioSource> ();
 			if (PlayerPrefs.GetInt ("sound") == 0) {

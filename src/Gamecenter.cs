@@ -52,7 +52,7 @@ public class Gamecenter: MonoBehaviour
 				// Submit only when best exceeds the last submitted value. The success handler then
 				// opens the leaderboards; otherwise they open directly.
 				if (PlayerPrefs.GetInt ("best") > PlayerPrefs.GetInt ("last_leader_score")) {
-					PlayGameServices.submitScore ("YOUR_LEADERBOARD_ID", (long)PlayerPrefs.GetInt("best"), string.Empty);
+					PlayGameServices.submitScore ("YOUR_LEADERBOARD_ID", PlayerPrefs.GetInt("best"), string.Empty);
 				} else {
 					PlayGameServices.showLeaderboards ();
 				}
