@@ -120,8 +120,7 @@ public class Car : MonoBehaviour {
 	{
 		// Shield seconds left. Example: picked up at 12 s, so totaltime is 42, and at 20 s the
 		// timer shows 22.
-		float temp = totaltime - Time.timeSinceLevelLoad;
-		timer_text.text=string.Empty+(int)temp;
+		timer_text.text=string.Empty+(int)(totaltime - Time.timeSinceLevelLoad);
 
 
 	}
