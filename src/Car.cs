@@ -163,7 +163,7 @@ public class Car : MonoBehaviour {
 				handler.doublecoin ();
 			}
 			// Hitting a car ends the game only while no shield is active.
-			if (col.GetComponent<Collider>().tag == "car" || col.GetComponent<Collider> ().tag == "car1") {
+			if (col.tag == "car" || col.tag == "car1") {
 				if (!extralife) {
 					audio.PlayOneShot (blast);
 					handler.stopcars ();
