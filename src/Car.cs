@@ -66,9 +66,9 @@ public class Car : MonoBehaviour {
 				// to 3.55. Within 8 but not ahead, the speed is left as it was.
 				if (Vector3.Distance (transform.position, othercar.transform.position) < 8) {
 					Vector3 heading = othercar.transform.position - transform.position;
-					float speeddd = Vector3.Dot (heading, transform.forward);
+					float ahead = Vector3.Dot (heading, transform.forward);
 
-					if (speeddd > 1) {
+					if (ahead > 1) {
 						nav.speed = 3.55f;
 					}
 
@@ -182,11 +182,11 @@ public class Car : MonoBehaviour {
 		if (is_enemy) {
 
 			print ("changing track");
-			bool temp = true;
+			bool is_clear = true;
 			int i = 0;
 			// Any ray from a probe point hitting layer 8 cancels the swap. After the last ray, the
 			// swap is also cancelled if the player is within 6 units.
-			while (i<points.Length&&temp) {
+			while (i<points.Length&&is_clear) {
 				RaycastHit hit;
 
 				int layerMask = 1 <<8;
@@ -195,18 +195,18 @@ public class Car : MonoBehaviour {
 				if (Physics.Raycast (points [i].position, points[i].forward, out hit, Mathf.Infinity,layerMask)) {
 
 					print ("hit is " + hit.collider.gameObject + " "+i);
-					temp = false;
+					is_clear = false;
 				}
 				i++;
 				if (i == points.Length) {
 					float distancecar = Vector3.Distance (transform.position, play_car.transform.position);
-					if (distancecar < 6 && temp) {
+					if (distancecar < 6 && is_clear) {
 						print ("aya");
-						temp = false;
+						is_clear = false;
 					}
 				}
 			}
-			if (temp) {
+			if (is_clear) {
 				is_track1 = !is_track1;
 				print ("track change done");
 			}

@@ -34,14 +34,14 @@ public class Coins : MonoBehaviour {
 	void create()
 	{
 		int i = 0;
-		bool temp = false;
-			for( ;i < coin_objects.Length && !temp; i++)
+		bool is_active = false;
+			for( ;i < coin_objects.Length && !is_active; i++)
 			{
 				if (coin_objects [i].activeSelf) {
-					temp = true;
+					is_active = true;
 				}
 			}
-			if (!temp) {
+			if (!is_active) {
 				if (index == coin_objects.Length) {
 					index = 0;
 				}
